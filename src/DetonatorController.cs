@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Sets off the linked TNT only when a collision arrives while some collider is overlapping the
+/// trigger.
+/// </summary>
+public class DetonatorController : MonoBehaviour
+{
+    private bool is_stay = false;
+    public TntController tntController;
+
+    public void OnTriggerEnter2D(Collider2D other)
+    {
+        is_stay = true;
+    }
+
+    public void OnTriggerExit2D(Collider2D other)
+    {
+        is_stay = false;
+    }
+
+    public void OnCollisionEnter2D(Collision2D collision)
+    {
+        if (is_stay)
+        {
+            tntController.runMachine();
+        }
+    }
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members and holds no state.
+/// </summary>
+public class RemoteConfig {
+
+}

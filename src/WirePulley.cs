@@ -1,0 +1,7 @@
+/// <summary>
+/// Marker type for the wire prefab.
+/// </summary>
+public class WirePulley : BaseBehaviour
+{
+    
+}
