@@ -29,7 +29,7 @@ public class AquariumController : BaseMachine
                 machineDic.Add(machine.id, machine);
 
                 CompleteTargetData targetData = new CompleteTargetData();
-                targetData.targetType = (int)CompleteTargetData.TargetType.ANIMAL;
+                targetData.targetType = (int)TargetType.BREAK_AQUARIUM;
                 PushEvent(targetData);
 
                 playAnim("vo", false);

@@ -68,7 +68,7 @@ public class BalloonController : BaseMachine
                 popped = true;
 
                 CompleteTargetData targetData = new CompleteTargetData();
-                targetData.targetType = (int)CompleteTargetData.TargetType.BALLOON;
+                targetData.targetType = (int)TargetType.POP_BALLOON;
                 PushEvent(targetData);
 
                 playAudio();

@@ -428,7 +428,7 @@ public class BaseMachine : BaseBehaviour
     public void Update()
     {
         // Needs board to be set, by Awake or JoinToBoard, before the first frame.
-        if(board.state == MachineBoard.BoardState.SETUP)
+        if(board.state == BoardState.SETTUP)
         {
             if ((lastPos.x == transform.localPosition.x &&lastPos.y == transform.localPosition.y) == false)
             {
@@ -448,8 +448,8 @@ public class BaseMachine : BaseBehaviour
         var ty = titleY % 2 == 0 ? 0 : 0.5f;
 
         // A quarter turn swaps the footprint axes, so the half-cell offsets swap too; eulerAngles
-        // reports -90 as 270, which this test does not catch.
-        if (transform.localRotation.eulerAngles.z == 90 || transform.localRotation.eulerAngles.z == -90)
+        // reports a quarter turn the other way as 270.
+        if (transform.localRotation.eulerAngles.z == 90 || transform.localRotation.eulerAngles.z == 270)
         {
             var tmp = tx;
             tx = ty;

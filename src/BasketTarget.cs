@@ -21,7 +21,7 @@ public class BasketTarget : BaseBehaviour
             {
                 machineDic.Add(machine.id, machine);
                 CompleteTargetData sfxData = new CompleteTargetData();
-                sfxData.targetType = (int)TargetType.BASKET_BALL_IN_BASKET;
+                sfxData.targetType = (int)TargetType.BASKETBALL_IN_BASKET;
                 PushEvent(sfxData);
                 skeletonAnimation.state.SetAnimation(0, "rung", false);
             }

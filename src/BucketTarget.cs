@@ -17,7 +17,7 @@ public class BucketTarget : BaseBehaviour
             {
                 machineDic.Add(machine.id, machine);
                 CompleteTargetData sdata = new CompleteTargetData();
-                sdata.targetType = (int)TargetType.TENIS_BALL_IN_BUCKET;
+                sdata.targetType = (int)TargetType.TENIS_IN_BUCKET;
                 PushEvent(sdata);
             }
         }

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Stores;
 using UnityEngine;
 
 public class ExplosiveController : MonoBehaviour

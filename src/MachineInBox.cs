@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using DG.Tweening;
-using Assets.Facebook.Scripts.MiniJSON;
 
 public class MachineInBox : BaseBehaviour, IPointerDownHandler
 {
@@ -65,7 +64,7 @@ public class MachineInBox : BaseBehaviour, IPointerDownHandler
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        if (board == null || board.state != MachineBoard.BoardState.SET_UP)
+        if (board == null || board.state != BoardState.SETTUP)
         {
             return;
         }
@@ -115,7 +114,7 @@ public class MachineInBox : BaseBehaviour, IPointerDownHandler
             return null;
         }
 
-        if (board == null && board.state == MachineBoard.BoardState.SET_UP)
+        if (board == null && board.state == BoardState.SETTUP)
         {
             return null;
         }

@@ -40,7 +40,7 @@ public class MotorController : ElectricMachine
 		// or unlink from it.
 		if (isSelected) 
 		{
-			if (state == MachineState.DEFAULT)
+			if (state == MachineState.SETUP)
 			{
 				EventFanMove eventFanMove = new EventFanMove(this, distance_x, distance_y);
 				PushEvent(eventFanMove);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Constant;
 
 public class MouseWheelController : BaseMachine
 {
@@ -51,7 +50,7 @@ public class MouseWheelController : BaseMachine
 			playAudio();
 			playAnim("animation", true);
             CompleteTargetData data = new CompleteTargetData();
-            data.targetType = (int)TargetType.MOUSEWHEEL_SHAFT_ON;
+            data.targetType = (int)TargetType.MOUSE_RUN;
             PushEvent(data);
         }
 	}

@@ -41,7 +41,7 @@ public class PinWheel : BaseMachine {
 					shaft.Spin(d, speed);
 					theFirst = false;
                     CompleteTargetData data = new CompleteTargetData();
-                    data.targetType = (int)TargetType.PINWHEEL_SHAFT_ON;
+                    data.targetType = (int)TargetType.PINWHEEL_RUN;
                     PushEvent(data);
                 }
 			}

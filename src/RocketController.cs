@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Constant;
 using Spine.Unity;
 
 public class RocketController : BaseMachine 

@@ -11,6 +11,11 @@ public class SplashController : BaseScene
 
 	private void Awake()
 	{
+		Locallize.InitLocalize();
+		SoundManager.InitSound();
+		GameManager.InitLevel();
+		GameManager.InitHint();
+		FirebaseManager.InitFirebase();
 		logoStudio.color = new Color(255f, 255f, 255f, 0f);
 		logoGame.color = new Color(255f, 255f, 255f, 0f);
 	}

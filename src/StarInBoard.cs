@@ -1,7 +1,5 @@
-using Assets.Facebook.Scripts.MiniJSON;
 using DG.Tweening;
 using UnityEngine;
-using Utils;
 
 /// <summary>
 /// Star placed on the board. It is collected at most once, by a machine flagged collectStarAble.

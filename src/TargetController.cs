@@ -102,28 +102,28 @@ public class TargetController : BaseMachine
                 {
                     machineDic.Add(machine.id, machine);
                     CompleteTargetData data = new CompleteTargetData();
-                    data.targetType = (int)TargetType.HIT_BOWLINGBALL_PIN;
+                    data.targetType = (int)TargetType.BOWLING_BALL_IN_TARGET;
                     PushEvent(data);
                 }
                 else if (machine.machineType == MachineType.BASKET_BALL)
                 {
                     machineDic.Add(machine.id, machine);
                     CompleteTargetData data = new CompleteTargetData();
-                    data.targetType = (int)TargetType.HIT_BASKETBALL_BASELINE;
+                    data.targetType = (int)TargetType.BASKETBALL_IN_TARGET;
                     PushEvent(data);
                 }
                 else if (machine.machineType == MachineType.BASE_BALL)
                 {
                     machineDic.Add(machine.id, machine);
                     CompleteTargetData data = new CompleteTargetData();
-                    data.targetType =  (int) TargetType.HIT_BASEBALL_BASELINE;
+                    data.targetType =  (int) TargetType.BASEBALL_IN_TARGET;
                     PushEvent(data);
                 }
                 else if(machine.machineType == MachineType.TENIS)
                 {
                     machineDic.Add(machine.id, machine);
                     CompleteTargetData data = new CompleteTargetData();
-                    data.targetType = (int)TargetType.HIT_TENIS_BASELINE;
+                    data.targetType = (int)TargetType.TENIS_IN_TARGET;
                     PushEvent(data);
                 }
             }

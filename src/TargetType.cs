@@ -19,5 +19,6 @@ public enum TargetType
     ON_CANDLE = 13,
     EXPLODE_TNT = 14,
     BREAK_BRICK = 15,
-    PINWHEEL_RUN = 16
+    PINWHEEL_RUN = 16,
+    BALL_TOUCH_TABLE = 17
 }

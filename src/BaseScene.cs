@@ -1,0 +1,6 @@
+/// <summary>
+/// Base for the controller of each scene.
+/// </summary>
+public class BaseScene : BaseBehaviour
+{
+}

@@ -1,0 +1,4 @@
+public enum BoardState
+{
+    SETTUP, RUN, COMPLETE, IN_ADD_MACHINE
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A dialog's view, filled from its data object.
+/// </summary>
+public interface IDialogView<T>
+{
+    void ShowDialog(T data);
+}

@@ -1,0 +1,4 @@
+public enum Sound
+{
+    NO_SOUND, BTN_CLICK
+}

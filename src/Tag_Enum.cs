@@ -1,0 +1,4 @@
+public enum Tag_Enum
+{
+    Light, fireTubeBullet
+}

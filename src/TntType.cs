@@ -1,0 +1,4 @@
+public enum TntType
+{
+    TNT, TNT_Detonator
+}
