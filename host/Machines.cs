@@ -274,10 +274,10 @@ namespace Host
             return go;
         }
 
-        /// <summary>A fuse that light, blasts and mirrors set off: runMachine on its parent.</summary>
+        /// <summary>A fuse that light, blasts and mirrors set off: they call runMachine on its parent.</summary>
         static void Detonator(GameObject machine)
         {
-            GameObject go = Trigger("detonator", machine.transform, 0, 0.5f, 0.4f, 0.2f);
+            GameObject go = Trigger("detonator", machine.transform, 0, 0, 0.4f, 0.4f);
             go.tag = "Detonator";
         }
 
@@ -289,7 +289,7 @@ namespace Host
             m.box = Go("box", go.transform);
             GameObject blast = Go("explosive", go.transform);
             var area = Add<CircleCollider2D>(blast);
-            area.radius = 1.5f;
+            area.radius = 2;
             area.isTrigger = true;
             Add<Rigidbody2D>(blast).bodyType = RigidbodyType2D.Kinematic;
             Add<ExplosiveController>(blast);

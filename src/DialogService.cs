@@ -1,23 +1,28 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Opens dialogs: one that IsShowAlway opens at once, any other waits until the dialogs opened
-/// before it have closed. It learns of a close through the data's OnDestroy, which BaseDialog.Close
-/// calls.
+/// Opens dialogs: one that IsShowAlway opens at once, any other waits until the waiting dialogs
+/// opened before it have closed. It learns of a close through the data's OnDestroy, which
+/// BaseDialog.Close calls.
 /// </summary>
 public class DialogService
 {
     public static DialogService Instance = new DialogService();
 
-    private List<AbstractDialogData> showingDialogs = new List<AbstractDialogData>();
+    private AbstractDialogData showingDialog;
     private Queue<AbstractDialogData> waitingDialogs = new Queue<AbstractDialogData>();
 
     public void ShowDialog(AbstractDialogData data)
     {
         data.OnDestroy = () => OnDialogClosed(data);
 
-        if (data.IsShowAlway() || showingDialogs.Count == 0)
+        if (data.IsShowAlway())
         {
+            Open(data);
+        }
+        else if (showingDialog == null)
+        {
+            showingDialog = data;
             Open(data);
         }
         else
@@ -28,7 +33,6 @@ public class DialogService
 
     private void Open(AbstractDialogData data)
     {
-        showingDialogs.Add(data);
         if (data.IsPlaySound() && BgMusic.ins != null)
         {
             BgMusic.ins.playSoundClick();
@@ -38,10 +42,14 @@ public class DialogService
 
     private void OnDialogClosed(AbstractDialogData data)
     {
-        showingDialogs.Remove(data);
-        if (showingDialogs.Count == 0 && waitingDialogs.Count > 0)
+        if (data != showingDialog)
         {
-            Open(waitingDialogs.Dequeue());
+            return;
+        }
+        showingDialog = waitingDialogs.Count > 0 ? waitingDialogs.Dequeue() : null;
+        if (showingDialog != null)
+        {
+            Open(showingDialog);
         }
     }
 }

@@ -14,7 +14,11 @@ namespace UnityEngine
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         public Vector2 velocity;
 
-        public void AddForce(Vector2 force) => velocity += force * Engine.Step;
+        /// <summary>Mass 1, over one step; as in the engine, only a dynamic body is moved by forces.</summary>
+        public void AddForce(Vector2 force)
+        {
+            if (bodyType == RigidbodyType2D.Dynamic) velocity += force * Engine.Step;
+        }
     }
 
     public class HingeJoint2D : Behaviour
