@@ -16,7 +16,12 @@ namespace Host
         public static void Register()
         {
             Part<AquariumController>(MachineType.AQUARIUM, 2, 2);
-            Part<BalloonController>(MachineType.BALLOON);
+            Part<BalloonController>(MachineType.BALLOON, 1, 1, (m, go) =>
+            {
+                GameObject target = Go("popBalloonTarget", go.transform);
+                Add<SpriteRenderer>(target);
+                Add<PopBalloonTarget>(target).balloonMachine = m;
+            });
             Ball<BaseballController>(MachineType.BASE_BALL);
             Part<StaticController>(MachineType.BASKET, 2, 1, (m, go) =>
             {

@@ -35,26 +35,20 @@ namespace Host
                 home.btnShop = Button("btnShop", canvas, 150, -100, "{{SHOP}}");
                 home.btnRank = Button("btnRank", canvas, 150, 100, "{{RANK}}");
             });
-            Engine.RegisterScene("SELECTPACK", () =>
+            Engine.RegisterScene("SELECTPACK", () => Selection<SelectPack>("{{SELECT_PACK}}", Prefabs.ItemPack, (scene, back, list, item, stars) =>
             {
-                Transform canvas = Base().transform;
-                Text("title", canvas, 0, 100, "{{SELECT_PACK}}", true);
-                var scene = Add<SelectPack>(Go("SelectPack"));
-                scene.btnBack = Button("btnBack", canvas, -170, 100, "{{BACK}}");
-                scene.list = Ui("list", canvas, 0, 0, 300, 160);
-                scene.item = Resources.Load<GameObject>(Prefabs.ItemPack);
-                scene.viewAllStarCollected = TextBesideIcon("viewAllStarCollected", canvas, 150, 100);
-            });
-            Engine.RegisterScene("SELECTLEVEL", () =>
+                scene.btnBack = back;
+                scene.list = list;
+                scene.item = item;
+                scene.viewAllStarCollected = stars;
+            }));
+            Engine.RegisterScene("SELECTLEVEL", () => Selection<SelectLevel>("{{SELECT_LEVEL}}", Prefabs.ItemLevel, (scene, back, list, item, stars) =>
             {
-                Transform canvas = Base().transform;
-                Text("title", canvas, 0, 100, "{{SELECT_LEVEL}}", true);
-                var scene = Add<SelectLevel>(Go("SelectLevel"));
-                scene.btnBack = Button("btnBack", canvas, -170, 100, "{{BACK}}");
-                scene.list = Ui("list", canvas, 0, 0, 300, 160);
-                scene.item = Resources.Load<GameObject>(Prefabs.ItemLevel);
-                scene.viewAllStarCollected = TextBesideIcon("viewAllStarCollected", canvas, 150, 100);
-            });
+                scene.btnBack = back;
+                scene.list = list;
+                scene.item = item;
+                scene.viewAllStarCollected = stars;
+            }));
             Engine.RegisterScene("CLASSICGAME", () =>
             {
                 Canvas canvas = Base();
@@ -97,6 +91,15 @@ namespace Host
                     board.machineBox.items.Add(machineInBox);
                 }
             });
+        }
+
+        /// <summary>A selection scene: its back button, the list its items go into, the item prefab and the star total.</summary>
+        static void Selection<T>(string title, string itemPath, System.Action<T, Button, GameObject, GameObject, TextBesideIcon> wire) where T : MonoBehaviour
+        {
+            Transform canvas = Base().transform;
+            Text("title", canvas, 0, 100, title, true);
+            wire(Add<T>(Go(typeof(T).Name)), Button("btnBack", canvas, -170, 100, "{{BACK}}"), Ui("list", canvas, 0, 0, 300, 160),
+                Resources.Load<GameObject>(itemPath), TextBesideIcon("viewAllStarCollected", canvas, 150, 100));
         }
 
         /// <summary>Each scene's camera and its canvas, one UI unit being 1/24 of a world unit.</summary>

@@ -63,6 +63,7 @@ public class MenuTests
         Assert.Equal(2, GameManager.selectingPack.pack);
         World.Click("btnBack");
         World.Wait(0.1f);
+        Assert.Equal("SELECTPACK", Engine.sceneName);
         World.Click("btnBack");
         World.Wait(0.1f);
         Assert.Equal("HOME", Engine.sceneName);
