@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -53,13 +52,13 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static Object Instantiate(Object original) => Engine.Instantiate(original, null, true);
+        public static Object Instantiate(Object original) => Engine.Instantiate(original, null);
 
-        public static Object Instantiate(Object original, Transform parent) => Engine.Instantiate(original, parent, false);
+        public static Object Instantiate(Object original, Transform parent) => Engine.Instantiate(original, parent);
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, true);
+        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null);
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Instantiate(original, parent, false);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Instantiate(original, parent);
     }
 
     public class GameObject : Object
