@@ -229,9 +229,7 @@ namespace Host
         static GameObject Trigger(string name, Transform parent, float x, float y, float width, float height)
         {
             GameObject go = Go(name, parent, x, y);
-            var collider = Add<BoxCollider2D>(go);
-            collider.size = new Vector2(width, height);
-            collider.isTrigger = true;
+            TriggerOnRoot(go, width, height);
             return go;
         }
 

@@ -134,7 +134,7 @@ namespace UnityEngine
         internal static bool Usable(Collider2D c) => c.enabled && !c.destroyed && !c.pendingDestroy && !c.gameObject.pendingDestroy && c.gameObject.activeInHierarchy;
 
         internal static List<Collider2D> All() =>
-            Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider2D>()).Where(Usable).ToList();
+            Engine.ActiveComponents<Collider2D>().Where(Usable).ToList();
 
         public static Collider2D[] OverlapPointAll(Vector2 point) =>
             All().Where(c => c.Contains(point)).Reverse().ToArray();
@@ -143,13 +143,14 @@ namespace UnityEngine
 
         internal static void Simulate()
         {
-            foreach (Rigidbody2D body in Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
+            foreach (Rigidbody2D body in Engine.ActiveComponents<Rigidbody2D>())
             {
                 if (body.bodyType == RigidbodyType2D.Dynamic) body.velocity += new Vector2(0, Gravity * Engine.Step);
                 if (body.bodyType != RigidbodyType2D.Static) body.transform.position += (Vector3)(body.velocity * Engine.Step);
             }
 
             var colliders = All();
+            var bodies = colliders.Select(c => c.attachedRigidbody).ToList();
             var now = new Dictionary<(Collider2D, Collider2D), bool>();
             var messages = new List<Action>();
             for (int i = 0; i < colliders.Count; i++)
@@ -157,7 +158,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
+                    Rigidbody2D bodyA = bodies[i], bodyB = bodies[j];
                     if (bodyA == bodyB || (IsStatic(bodyA) && IsStatic(bodyB)) || !a.Overlaps(b)) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     bool anyDynamic = (bodyA != null && bodyA.bodyType == RigidbodyType2D.Dynamic) || (bodyB != null && bodyB.bodyType == RigidbodyType2D.Dynamic);
