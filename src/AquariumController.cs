@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Counts each punching machine only once, by its id, so repeated hits from the same machine raise
-/// a single ANIMAL target event.
+/// a single BREAK_AQUARIUM target event.
 /// </summary>
 public class AquariumController : BaseMachine
 {

@@ -27,4 +27,13 @@ public class ElectricMachine : BaseMachine
         var data = new EventFanMove(this, distance_x , distance_y);
         PushEvent(data);
     }
+
+    /// <summary>
+    /// A power source moved in setup: answer with this part's reach so it links or unlinks.
+    /// </summary>
+    [Event("POWER_MOVE", true)]
+    public void EventPowerMove(EventPowerMove data)
+    {
+        PushEvent(new EventFanMove(this, distance_x, distance_y));
+    }
 }

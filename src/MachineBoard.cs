@@ -255,6 +255,7 @@ public class MachineBoard : BaseBoard
         }
 
         GameManager.selectingLevel = nextLevel;
+        GameManager.selectingPack = GameManager.GetModeData(nextLevel.levelInfo.mode).GetPackData(nextLevel.levelInfo.pack);
         levelData = nextLevel;
         
         SaveDataStartGame();
@@ -848,11 +849,10 @@ public class MachineBoard : BaseBoard
             // need their own event.
             if (target.type == (TargetType)data.targetType && !target.completed) {
                 target.completed = true;
+                CheckTargetComplete();
                 break;
             }
         }
-        
-        CheckTargetComplete();
     }
 
     [Event("LEVEL_RESTART", true)]

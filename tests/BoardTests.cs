@@ -165,9 +165,20 @@ public class BoardTests
         GameManager.board.GameWin();
         World.Wait(1.4f);
         Assert.False(World.One<DialogClassicGameCompletePrefab>().btnNextLevel.interactable);
+
+        World.OpenLevel(1, 3);
+        GameManager.board.GameWin();
+        World.Wait(1.4f);
+        World.Click("btnNextLevel");
+        World.Wait(0.4f);
+        World.Click("dialog/btnPlay");
+        World.Wait(0.3f);
+        GameManager.board.GameWin();
+        World.Wait(1.4f);
         World.Click("btnSelectLevel");
         World.Wait(0.1f);
         Assert.Equal("SELECTLEVEL", Engine.sceneName);
+        Assert.Equal(new[] { "4", "5" }, World.All<ItemLevel>().Select(i => i.textLevel.text));
     }
 
     [Fact]

@@ -61,11 +61,18 @@ public class PartsTests
     public void ElectricPartsRunWhatTheyPower()
     {
         MachineBoard board = World.OpenLevel(1, 3);
-        World.Lay(board, new[] { (3, 4) },
+        GameData data = World.Data(new[] { (3, 4) },
             (BASKET_BALL, -4.5f, 3.5f), (POWER_OUTLET, -4.5f, 0.5f), (MOTOR, -3.5f, 0.5f), (GEAR, -1.5f, 0.5f),
-            (BASKET_BALL, 2.5f, 5.5f), (FLASHLIGHT, 2.5f, 2.5f), (LIGHT_POWER, 4.5f, 2.5f), (FAN, 5.5f, 2.5f));
+            (BASKET_BALL, 2.5f, 5.5f), (FLASHLIGHT, 2.5f, 2.5f), (LIGHT_POWER, 0.5f, 4.5f), (FAN, 5.5f, 2.5f));
+        data.boardData.machineDatas[1].optionData = "{\"downIsOn\":true}";
+        World.Lay(board, data);
         var outlet = (PowerOutletController)World.Machine(POWER_OUTLET);
-        outlet.down_is_on = true;
+        var lightPower = (LightPowerController)World.Machine(LIGHT_POWER);
+        Assert.False(lightPower.obj_active1.activeSelf);
+        World.Run("touch 0.5 4.5");
+        World.Run("drag 4.5 2.5");
+        World.Run("release");
+        Assert.True(lightPower.obj_active1.activeSelf);
         var recorder = new TargetRecorder();
         World.Click("btnPlay");
         World.Wait(1.5f);

@@ -84,15 +84,22 @@ public static class World
     /// <summary>Loads a board of start parts through the board's own loader.</summary>
     public static void Lay(MachineBoard board, params (MachineType type, float x, float y)[] parts) => Lay(board, new (int, int)[0], parts);
 
-    public static void Lay(MachineBoard board, (int, int)[] links, params (MachineType type, float x, float y)[] parts)
+    public static void Lay(MachineBoard board, (int, int)[] links, params (MachineType type, float x, float y)[] parts) => Lay(board, Data(links, parts));
+
+    public static void Lay(MachineBoard board, GameData data)
+    {
+        board.LoadGameData(data, true);
+        Wait(0.1f);
+    }
+
+    public static GameData Data((int, int)[] links, params (MachineType type, float x, float y)[] parts)
     {
         var data = new GameData();
         foreach (var (a, b) in links)
             data.boardData.shaftConnectDatas.Add(new GameData.ShaftConnectData { shaftId1 = a, shaftId2 = b });
         foreach (var (type, x, y) in parts)
             data.boardData.machineDatas.Add(new GameData.MachineData { machineType = type, pos = new GameData.Vec(x, y), scale = new GameData.Vec(1, 1), moveAble = true });
-        board.LoadGameData(data, true);
-        Wait(0.1f);
+        return data;
     }
 
     /// <summary>What Debug.Log prints while the action runs.</summary>
