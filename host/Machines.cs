@@ -66,7 +66,7 @@ namespace Host
                 GameObject punch = Trigger("punch", go.transform, 0.8f, 0, 0.6f, 0.6f);
                 punch.tag = "BoxingPunch";
                 punch.SetActive(false);
-                Add<Rigidbody2D>(punch);
+                Add<Rigidbody2D>(punch).bodyType = RigidbodyType2D.Static;
                 m.punch = Add<ClownPunch>(punch);
                 m.punch.parent = m;
             });
@@ -253,20 +253,32 @@ namespace Host
             GameObject go = Trigger("bullet", machine.transform, 1, 0, 1, 0.6f);
             go.tag = Tag_Enum.fireTubeBullet.ToString();
             go.SetActive(false);
-            Add<Rigidbody2D>(go).bodyType = RigidbodyType2D.Kinematic;
+            MeetsAll(go);
             var bullet = Add<FireTubeBullet>(go);
             bullet.force_x = 300;
             return bullet;
         }
 
-        /// <summary>A beam of light, off until it is switched on.</summary>
+        /// <summary>
+        /// A beam of light, off until it is switched on: its object at the part's centre and its
+        /// collider out along x, so a flip of its scale sends it the other way.
+        /// </summary>
         static GameObject Light(Transform parent, string name, float length)
         {
-            GameObject go = Trigger(name, parent, length / 2 + 0.5f, 0, length, 0.3f);
+            GameObject go = Trigger(name, parent, 0, 0, length, 0.3f);
+            go.GetComponent<BoxCollider2D>().offset = new Vector2(length / 2 + 0.5f, 0);
             go.tag = Tag_Enum.Light.ToString();
             go.SetActive(false);
-            Add<Rigidbody2D>(go).bodyType = RigidbodyType2D.Kinematic;
+            MeetsAll(go);
             return go;
+        }
+
+        /// <summary>A kinematic body that also meets the parts that don't move (useFullKinematicContacts).</summary>
+        static void MeetsAll(GameObject go)
+        {
+            var body = Add<Rigidbody2D>(go);
+            body.bodyType = RigidbodyType2D.Kinematic;
+            body.useFullKinematicContacts = true;
         }
 
         static GameObject Indicator(GameObject machine, string name, float x)
@@ -294,7 +306,7 @@ namespace Host
             var area = Add<CircleCollider2D>(blast);
             area.radius = 2;
             area.isTrigger = true;
-            Add<Rigidbody2D>(blast).bodyType = RigidbodyType2D.Kinematic;
+            MeetsAll(blast);
             Add<ExplosiveController>(blast);
             blast.SetActive(false);
             m.explosive = blast;

@@ -103,6 +103,9 @@ namespace Host
         {
             GameObject target = Find(name);
             if (target == null) return "click " + name + ": no such active object";
+            // An open dialog's full-screen panel takes every touch outside it.
+            MonoBehaviour dialog = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().LastOrDefault(Screen.IsDialog);
+            if (dialog != null && !Inside(target.transform, dialog.transform)) return "click " + name + ": behind the open dialog " + dialog.name;
             Engine.SetInput(target.transform.position);
             var data = new PointerEventData { position = target.transform.position };
             Handler<IPointerDownHandler>(target)?.OnPointerDown(data);
@@ -116,6 +119,13 @@ namespace Host
             }
             Engine.RunFrame();
             return result;
+        }
+
+        static bool Inside(Transform t, Transform root)
+        {
+            for (; t != null; t = t.parent)
+                if (t == root) return true;
+            return false;
         }
 
         /// <summary>The handler on the object or its nearest parent, as the event system bubbles.</summary>

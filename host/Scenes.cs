@@ -22,6 +22,12 @@ namespace Host
                 var splash = Add<SplashController>(Go("SplashController"));
                 splash.logoStudio = Image("logoStudio", canvas, 0, 20);
                 splash.logoGame = Image("logoGame", canvas, 0, -20);
+                var notification = Add<DialogNotificationPrefab>(Go("DialogNotification"));
+                GameObject panel = Ui("panel", notification.transform, 0, 0, 384, 240);
+                notification.dialog = Ui("dialog", panel.transform, 0, 0, 200, 120);
+                notification.txtTitle = Text("txtTitle", notification.dialog.transform, 0, 40);
+                notification.txtContent = Text("txtContent", notification.dialog.transform, 0, 0);
+                panel.SetActive(false);
             });
             Engine.RegisterScene("HOME", () =>
             {

@@ -27,6 +27,8 @@ namespace Host
                 s.Append($"machine {machine.machineType} #{machine.id} at ({p.x:0.##}, {p.y:0.##}) z {machine.transform.eulerAngles.z:0.#} {machine.GetComponent<Rigidbody2D>().bodyType}")
                     .Append(machine.flipped ? " flipped" : "").Append(machine.inHint ? " hint" : "").Append('\n');
             }
+            foreach (MachineButton frame in Object.FindObjectsOfType<MachineButton>())
+                s.Append("selection frame ").Append(frame.GetComponent<SpriteRenderer>().color).Append('\n');
             var shafts = Object.FindObjectsOfType<ShaftController>();
             foreach (ShaftController a in shafts)
                 foreach (ShaftController b in shafts)
@@ -35,7 +37,7 @@ namespace Host
             return s.ToString().TrimEnd();
         }
 
-        static bool IsDialog(MonoBehaviour b) =>
+        public static bool IsDialog(MonoBehaviour b) =>
             b.GetType().GetInterfaces().Any(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IDialogView<>));
     }
 }

@@ -30,7 +30,7 @@ namespace Spine.Unity
 {
     public class SkeletonAnimation : MonoBehaviour
     {
-        public AnimationState state = new AnimationState();
-        public Skeleton skeleton = new Skeleton();
+        [System.NonSerialized] public AnimationState state = new AnimationState();
+        [System.NonSerialized] public Skeleton skeleton = new Skeleton();
     }
 }

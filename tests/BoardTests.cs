@@ -65,6 +65,14 @@ public class BoardTests
         World.Run("release");
         Assert.True(ball == null);
         Assert.Equal("1", board.machineBox.items[0].textNumMachine.text);
+
+        GameData data = World.Data(new (int, int)[0], (MachineType.WALL, 0.5f, 0.5f));
+        data.boardData.machineDatas[0].rotationZ = 90;
+        data.boxData.machineInBoxDatas.Add(new GameData.MachineInBoxData { machineType = MachineType.TENIS, numMachine = 1 });
+        World.Lay(board, data);
+        World.TakeOut(1.5f, 0.5f);
+        World.Click("btnPlay");
+        Assert.Equal(BoardState.SETTUP, board.state);
     }
 
     [Fact]

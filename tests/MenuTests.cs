@@ -244,18 +244,13 @@ public class MenuTests
         World.Wait(0.3f);
         Assert.Empty(World.All<DialogNotifyPrefab>());
 
-        GameObject panel = new GameObject("panel");
-        GameObject box = new GameObject("box");
-        box.transform.SetParent(panel.transform);
-        var notification = new GameObject("notification").AddComponent<DialogNotificationPrefab>();
-        notification.dialog = box;
-        notification.txtTitle = new GameObject("title").AddComponent<Text>();
-        notification.txtContent = new GameObject("content").AddComponent<Text>();
-        panel.SetActive(false);
+        var notification = DialogNotificationPrefab.ins;
+        GameObject panel = notification.dialog.transform.parent.gameObject;
+        Assert.False(panel.activeSelf);
         notification.setText("News", "Body");
         World.Wait(0.3f);
         Assert.True(panel.activeSelf);
-        Assert.Equal(Vector3.one, box.transform.localScale);
+        Assert.Equal(Vector3.one, notification.dialog.transform.localScale);
         Assert.Equal("Body", notification.txtContent.text);
         notification.onClose();
         World.Wait(0.3f);

@@ -111,7 +111,7 @@ public class PartsTests
     {
         var got = Play(1.5f, NoLinks,
             (BASKET_BALL, 1.5f, 3.5f), (BOXING_GLOVES, 1.5f, 0.5f), (AQUARIUM, 0, 0),
-            (BALLOON, 4.5f, 2.5f), (SCISSOR, 4.5f, -0.5f),
+            (BALLOON, 5.5f, -0.5f), (SCISSOR, 4.5f, -0.5f),
             (TENIS, -3.5f, 0.5f), (BASE_BALL, -5.5f, 2.5f), (SEESAW, -4.5f, -1.5f),
             (BOWLING_BALL, 6.5f, 1.5f), (JUMP_TABLE, 6.5f, -1.5f)).targets;
         Assert.Contains(TargetType.BREAK_AQUARIUM, got);

@@ -1,6 +1,6 @@
-// Stand-in for the engine's 2D physics: axis-aligned box and circle colliders sized by the world
-// scale, overlap queries, gravity and velocity, and the trigger and collision messages. Bodies do
-// not bounce or push each other back.
+// Stand-in for the engine's 2D physics: box and circle colliders sized by the world scale (a box on
+// a turned object covers the bounding box of its turned footprint), overlap queries, gravity and
+// velocity, and the trigger and collision messages. Bodies do not bounce or push each other back.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +13,8 @@ namespace UnityEngine
     {
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         public Vector2 velocity;
+        /// <summary>A kinematic body that also meets static and kinematic bodies.</summary>
+        public bool useFullKinematicContacts;
 
         /// <summary>Mass 1, over one step; as in the engine, only a dynamic body is moved by forces.</summary>
         public void AddForce(Vector2 force)
@@ -93,13 +95,21 @@ namespace UnityEngine
         }
 
         internal Vector2 Scale => new Vector2(Math.Abs(transform.lossyScale.x), Math.Abs(transform.lossyScale.y));
+
+        /// <summary>The half size of the box around a box of half size h turned with its object.</summary>
+        internal Vector2 Turned(Vector2 h)
+        {
+            double angle = transform.eulerAngles.z * Math.PI / 180;
+            float cos = (float)Math.Abs(Math.Cos(angle)), sin = (float)Math.Abs(Math.Sin(angle));
+            return new Vector2(cos * h.x + sin * h.y, sin * h.x + cos * h.y);
+        }
     }
 
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = Vector2.one;
 
-        internal override Vector2 HalfSize => new Vector2(size.x * Scale.x / 2, size.y * Scale.y / 2);
+        internal override Vector2 HalfSize => Turned(new Vector2(size.x * Scale.x / 2, size.y * Scale.y / 2));
     }
 
     public class CircleCollider2D : Collider2D
@@ -122,7 +132,7 @@ namespace UnityEngine
         public Vector2[] points = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, 0.5f) };
 
         internal override Vector2 HalfSize =>
-            new Vector2((points.Max(p => p.x) - points.Min(p => p.x)) * Scale.x / 2, (points.Max(p => p.y) - points.Min(p => p.y)) * Scale.y / 2);
+            Turned(new Vector2((points.Max(p => p.x) - points.Min(p => p.x)) * Scale.x / 2, (points.Max(p => p.y) - points.Min(p => p.y)) * Scale.y / 2));
     }
 
     public static class Physics2D
@@ -139,7 +149,11 @@ namespace UnityEngine
         public static Collider2D[] OverlapPointAll(Vector2 point) =>
             All().Where(c => c.Contains(point)).Reverse().ToArray();
 
-        static bool IsStatic(Rigidbody2D body) => body == null || body.bodyType == RigidbodyType2D.Static;
+        static bool IsDynamic(Rigidbody2D body) => body != null && body.bodyType == RigidbodyType2D.Dynamic;
+
+        /// <summary>Whether the body makes contacts with bodies that don't move.</summary>
+        static bool Meets(Rigidbody2D body) =>
+            IsDynamic(body) || (body != null && body.bodyType == RigidbodyType2D.Kinematic && body.useFullKinematicContacts);
 
         internal static void Simulate()
         {
@@ -159,10 +173,9 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     Rigidbody2D bodyA = bodies[i], bodyB = bodies[j];
-                    if (bodyA == bodyB || (IsStatic(bodyA) && IsStatic(bodyB)) || !a.Overlaps(b)) continue;
+                    if (bodyA == bodyB || !(Meets(bodyA) || Meets(bodyB)) || !a.Overlaps(b)) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
-                    bool anyDynamic = (bodyA != null && bodyA.bodyType == RigidbodyType2D.Dynamic) || (bodyB != null && bodyB.bodyType == RigidbodyType2D.Dynamic);
-                    if (!trigger && !anyDynamic) continue;
+                    if (!trigger && !IsDynamic(bodyA) && !IsDynamic(bodyB)) continue;
                     var key = contacts.ContainsKey((b, a)) ? (b, a) : (a, b);
                     now[key] = trigger;
                     bool wasTouching = contacts.TryGetValue(key, out bool wasTrigger) && wasTrigger == trigger;
