@@ -132,14 +132,6 @@ namespace Host
                 collider.isTrigger = true;
                 return go;
             });
-            Engine.RegisterPrefab(Constant.Resource.PREFAB_HINT_IN_BOARD, () =>
-            {
-                GameObject go = Go("HintInBoard");
-                var hint = Add<HintInBoard>(go);
-                hint.iconHand = Add<SpriteRenderer>(Go("iconHand", go.transform));
-                hint.sprites = new[] { Resources.Load<Sprite>("Images/hand-0"), Resources.Load<Sprite>("Images/hand-1"), Resources.Load<Sprite>("Images/hand-2") };
-                return go;
-            });
 
             Machines.Register();
         }

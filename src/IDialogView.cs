@@ -3,5 +3,4 @@
 /// </summary>
 public interface IDialogView<T>
 {
-    void ShowDialog(T data);
 }

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Firebase
 {
-    public enum DependencyStatus { Available, UnavailableOther }
+    public enum DependencyStatus { Available }
 
     public class FirebaseApp
     {
@@ -22,8 +22,6 @@ namespace Firebase.Analytics
         readonly string text;
 
         public Parameter(string name, long value) { text = name + "=" + value; }
-
-        public Parameter(string name, string value) { text = name + "=" + value; }
 
         public override string ToString() => text;
     }

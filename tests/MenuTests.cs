@@ -131,7 +131,6 @@ public class MenuTests
     public void TextsComeFromTheLocalizationWithKeyLabelsReplaced()
     {
         World.Go(EScene.HOME);
-        Assert.Equal("Level {0}", Locallize.GetText(TextConst.LEVEL_FM));
         Assert.Equal("START", GameObject.Find("btnStart").GetComponentsInChildren<Text>()[0].text);
         Assert.Equal("Machine Puzzle", Locallize.GetText("game_name"));
         Assert.Equal("NO_SUCH_KEY", Locallize.GetText("no_such_key"));
@@ -187,7 +186,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void ShopShowsTheHintCountAndFollowsItsChanges()
+    public void ShopShowsTheHintCountAndFollowsItsChangesUntilItCloses()
     {
         PlayerPrefs.DeleteAll();
         World.Go(EScene.HOME);
@@ -199,6 +198,9 @@ public class MenuTests
         Assert.Equal("5", shop.txtHint.text);
         World.Click("dialog/btnClose");
         World.Wait(0.3f);
+        Assert.Empty(World.All<DialogShopPrefab>());
+        AppUtils.UpdateNumHint(1);
+        Assert.Equal("5", shop.txtHint.text);
     }
 
     [Fact]

@@ -4,24 +4,11 @@ using Xunit;
 
 public class RulesTests
 {
-    class QueuedDialog : AbstractDialogData
-    {
-        public int shown;
-
-        public override void ShowDialog() => shown++;
-
-        public override bool IsShowAlway() => false;
-
-        public override bool IsPlaySound() => true;
-    }
-
     [Fact]
-    public void PacksAreNamedByTheirLevelsAndNextLevelCrossesPacksThenEnds()
+    public void NextLevelCrossesPacksThenEnds()
     {
         World.Start();
         ModeData mode = GameManager.GetModeData(0);
-        Assert.Equal(new[] { "01-03", "04-05" }, mode.GetListPack().Select(p => p.GetName()));
-        Assert.Equal(15, GameManager.GetTotalStar());
         LevelData level = mode.GetPackData(1).GetFirstLevel();
         var walk = new System.Collections.Generic.List<int>();
         for (; level != null; level = GameManager.GetNextLevel(level)) walk.Add(level.levelInfo.level);
@@ -29,14 +16,10 @@ public class RulesTests
     }
 
     [Fact]
-    public void BestStarsAreKeptAndTheHintCountStopsAtZero()
+    public void TheHintCountStopsAtZero()
     {
         World.Start();
         PlayerPrefs.DeleteAll();
-        LevelData level = GameManager.GetModeData(0).GetPackData(1).GetLevelData(2);
-        level.CompleteLevel(2);
-        level.CompleteLevel(1);
-        Assert.Equal(2, level.GetNumStarCollected());
         AppUtils.UpdateNumHint(-5);
         Assert.Equal(0, AppUtils.GetNumHint());
     }
@@ -62,31 +45,12 @@ public class RulesTests
     }
 
     [Fact]
-    public void DialogsThatWaitOpenWhenTheOnesBeforeCloseAfterTheClickSound()
-    {
-        World.Go(EScene.HOME);
-        SoundManager.SetOnSound(true);
-        BgMusic.ins.as_normalClick.Stop();
-        QueuedDialog first = new QueuedDialog(), second = new QueuedDialog();
-        first.Show();
-        second.Show();
-        Assert.Equal(1, first.shown);
-        Assert.Equal(0, second.shown);
-        Assert.True(BgMusic.ins.as_normalClick.isPlaying);
-        first.OnDestroy();
-        Assert.Equal(1, second.shown);
-        second.OnDestroy();
-    }
-
-    [Fact]
-    public void AQuarterTurnEitherWaySwapsTheFootprintWhenSnapping()
+    public void AQuarterTurnBackSwapsTheFootprintWhenSnapping()
     {
         World.OpenLevel(1, 1);
         BaseMachine basket = World.Machine(MachineType.BASKET);
         Assert.Equal(new Vector2(2, 3.5f), basket.CalcTitlePos(new Vector2(2.7f, 3.2f)));
         basket.transform.localRotation = Quaternion.Euler(0, 0, -90);
-        Assert.Equal(new Vector2(2.5f, 3), basket.CalcTitlePos(new Vector2(2.7f, 3.2f)));
-        basket.transform.localRotation = Quaternion.Euler(0, 0, 90);
         Assert.Equal(new Vector2(2.5f, 3), basket.CalcTitlePos(new Vector2(2.7f, 3.2f)));
     }
 

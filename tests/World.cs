@@ -4,6 +4,9 @@ using System.IO;
 using System.Linq;
 using Host;
 using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
 /// The one engine world of the test process, started once through the host's splash scene; the

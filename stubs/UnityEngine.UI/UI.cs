@@ -59,7 +59,7 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
+        internal int fontSize = 14;
         public TextAnchor alignment = TextAnchor.UpperLeft;
 
         public TextGenerationSettings GetGenerationSettings(Vector2 extents) =>

@@ -71,8 +71,6 @@ namespace UnityEngine
 
         public Transform transform => ownTransform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] componentTypes)
         {
             this.name = name;
@@ -86,7 +84,7 @@ namespace UnityEngine
 
         public bool activeSelf => active;
 
-        public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
         {
@@ -119,8 +117,6 @@ namespace UnityEngine
                 if (c is T t) return t;
             return default;
         }
-
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 

@@ -137,7 +137,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public const float Gravity = -9.81f;
+        internal const float Gravity = -9.81f;
 
         static Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
 

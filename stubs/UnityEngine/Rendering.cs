@@ -18,7 +18,7 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        public Vector3[] positions = new Vector3[2];
+        internal Vector3[] positions = new Vector3[2];
 
         public void SetPosition(int index, Vector3 position)
         {
@@ -29,7 +29,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        internal Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
         public void SetColor(string name, Color color) => colors[name] = color;
     }
@@ -61,8 +61,8 @@ namespace UnityEngine
 
     public struct TextGenerationSettings
     {
-        public int fontSize;
-        public Vector2 generationExtents;
+        internal int fontSize;
+        internal Vector2 generationExtents;
     }
 
     public class TextGenerator

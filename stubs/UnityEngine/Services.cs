@@ -51,7 +51,7 @@ namespace UnityEngine
     {
         public string text { get; }
 
-        public TextAsset(string text) { this.text = text; }
+        internal TextAsset(string text) { this.text = text; }
     }
 
     public class Sprite : Object { }

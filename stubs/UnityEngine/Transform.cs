@@ -36,10 +36,6 @@ namespace UnityEngine
             localScl = newParent == null ? worldScale : Divide(worldScale, newParent.lossyScale);
         }
 
-        public int childCount => children.Count;
-
-        public Transform GetChild(int index) => children[index];
-
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
 
         public Transform Find(string path)
@@ -69,15 +65,11 @@ namespace UnityEngine
 
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localAngle = value.z; }
 
-        public Quaternion rotation
-        {
-            get => Quaternion.Euler(0, 0, WorldAngle);
-            set => localAngle = value.angle - (parentTransform == null ? 0 : parentTransform.WorldAngle);
-        }
+        internal Quaternion rotation => Quaternion.Euler(0, 0, WorldAngle);
 
         public Vector3 eulerAngles => rotation.eulerAngles;
 
-        public Vector3 lossyScale => parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl);
+        internal Vector3 lossyScale => parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl);
 
         public Vector3 position
         {
@@ -93,7 +85,7 @@ namespace UnityEngine
             return parentTransform == null ? p : parentTransform.TransformPoint(p);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 point)
+        internal Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 p = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
             return Divide(Quaternion.Euler(0, 0, -localAngle) * (p - localPos), localScl);

@@ -15,8 +15,6 @@ namespace UnityEngine
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
 
-        public Vector2 normalized { get { var v = this; v.Normalize(); return v; } }
-
         public void Normalize()
         {
             float m = magnitude;
@@ -27,10 +25,7 @@ namespace UnityEngine
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-        public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
         public static bool operator ==(Vector2 a, Vector2 b) => (a - b).magnitude < 1e-5f;
         public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 
@@ -65,15 +60,11 @@ namespace UnityEngine
             this = m > 1e-5f ? this / m : zero;
         }
 
-        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
@@ -88,8 +79,6 @@ namespace UnityEngine
     {
         internal float angle;
 
-        public static Quaternion identity => new Quaternion();
-
         public static Quaternion Euler(float x, float y, float z) => new Quaternion { angle = z };
 
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
@@ -102,8 +91,6 @@ namespace UnityEngine
                 return new Vector3(0, 0, z < 0 ? z + 360f : z);
             }
         }
-
-        public static Quaternion operator *(Quaternion a, Quaternion b) => Euler(0, 0, a.angle + b.angle);
 
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
@@ -136,9 +123,9 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x, y, width, height;
+        internal float x, y, width, height;
 
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        internal Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 
         public Vector2 size => new Vector2(width, height);
     }
@@ -154,8 +141,7 @@ namespace UnityEngine
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
-        public static float Clamp01(float f) => Math.Clamp(f, 0f, 1f);
-        public static int Clamp(int v, int min, int max) => Math.Clamp(v, min, max);
-        public static float Max(float a, float b) => Math.Max(a, b);
+        internal static float Clamp01(float f) => Math.Clamp(f, 0f, 1f);
+        internal static int Clamp(int v, int min, int max) => Math.Clamp(v, min, max);
     }
 }
