@@ -422,6 +422,20 @@ public class BaseMachine : BaseBehaviour
     Vector2 lastPos = Vector2.zero;
 
     /// <summary>
+    /// A power source being dragged in setup broadcasts its position, so electric parts answer and
+    /// link to it or unlink from it.
+    /// </summary>
+    protected void PushPowerMove()
+    {
+        if (isSelected && state == MachineState.SETUP)
+        {
+            EventPowerMove eventPowerMove = new EventPowerMove();
+            eventPowerMove.machine = this;
+            PushEvent(eventPowerMove);
+        }
+    }
+
+    /// <summary>
     /// Re-snaps the part only while the board is in setup and only after its position changes, so
     /// dragged parts land on the grid.
     /// </summary>

@@ -42,15 +42,9 @@ public class GeneratorController : BaseMachine
 	public void LateUpdate()
 	{
 		Update();
+		PushPowerMove();
 		if (isSelected)
 		{
-			// In setup it broadcasts its position so electric parts answer and link to it.
-			if (state == MachineState.SETUP)
-			{
-				EventPowerMove eventPowerMove = new EventPowerMove();
-				eventPowerMove.machine = this;
-				PushEvent(eventPowerMove);
-			}
 			if (elec1 != null)
 			{
 				// elec1 uses an x range of 1.5, wider than the 1.3 used for elec2 and in

@@ -30,14 +30,7 @@ public class LightPowerController : BaseMachine
 	private void Update()
 	{
 		base.Update();
-		// While being dragged in setup, it broadcasts its position so electric parts answer and
-		// link to it or unlink from it.
-		if (isSelected && state == MachineState.SETUP)
-		{
-			EventPowerMove eventPowerMove = new EventPowerMove();
-			eventPowerMove.machine = this;
-			PushEvent(eventPowerMove);
-		}
+		PushPowerMove();
 	}
 	
 	public void OnTriggerEnter2D(Collider2D other)

@@ -57,14 +57,7 @@ public class PowerOutletController : BaseMachine
 	private void Update()
 	{
 		base.Update();
-		// While being dragged in setup, it broadcasts its position so electric parts answer and
-		// link to it or unlink from it.
-		if (isSelected && state == MachineState.SETUP)
-		{
-			EventPowerMove eventPowerMove = new EventPowerMove();
-			eventPowerMove.machine = this;
-			PushEvent(eventPowerMove);
-		}
+		PushPowerMove();
 	}
 
 	private void OnTriggerEnter2D(Collider2D col)
