@@ -88,13 +88,7 @@ public class BaseButton : BaseBehaviour, IPointerDownHandler, IPointerUpHandler
             return;
         }
 
-        // Returning here also skips the alpha restore below.
-        if (BgMusic.ins == null)
-        {
-            return;
-        }
-
-        if (sound != Sound.NO_SOUND)
+        if (BgMusic.ins != null && sound != Sound.NO_SOUND)
         {
             BgMusic.ins.playSoundClick();
         }

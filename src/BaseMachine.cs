@@ -86,16 +86,15 @@ public class BaseMachine : BaseBehaviour
             var colorHint = GetComponent<SpriteRenderer>().color;
             colorHint.a = 0.3f;
             GetComponent<SpriteRenderer>().color = colorHint;
+        }
 
-            // Only the root's colliders are disabled here when it has a SpriteRenderer; a root
-            // without one keeps its colliders.
-            var colliders = GetComponents<Collider2D>();
-            if (colliders != null && colliders.Length > 0)
+        // The root's colliders are disabled whether or not it has a SpriteRenderer.
+        var rootColliders = GetComponents<Collider2D>();
+        if (rootColliders != null && rootColliders.Length > 0)
+        {
+            foreach (var col in rootColliders)
             {
-                foreach (var col in colliders)
-                {
-                    col.enabled = false;
-                }
+                col.enabled = false;
             }
         }
 

@@ -6,22 +6,22 @@ using UnityEngine;
 /// </summary>
 public class DetonatorController : MonoBehaviour
 {
-    private bool is_stay = false;
+    private int is_stay = 0;
     public TntController tntController;
 
     public void OnTriggerEnter2D(Collider2D other)
     {
-        is_stay = true;
+        is_stay++;
     }
 
     public void OnTriggerExit2D(Collider2D other)
     {
-        is_stay = false;
+        is_stay--;
     }
 
     public void OnCollisionEnter2D(Collision2D collision)
     {
-        if (is_stay)
+        if (is_stay > 0)
         {
             tntController.runMachine();
         }

@@ -34,7 +34,9 @@ public class DialogNotificationPrefab : MonoBehaviour
 
     public void setText(string title, string content)
     {
-        // Resets to zero scale so every call grows from nothing over 0.2 s.
+        // Stops a close still shrinking, so it cannot hide the new notice, then resets to zero scale
+        // so every call grows from nothing over 0.2 s.
+        dialog.transform.DOKill();
         dialog.transform.localScale = Vector3.zero;
         dialog.transform.parent.gameObject.SetActive(true);
         txtTitle.text = title;

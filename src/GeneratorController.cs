@@ -82,7 +82,7 @@ public class GeneratorController : BaseMachine
 			{
 				// The first slot is filled first. The second slot only takes a different id, so
 				// one machine never holds both slots.
-				if (elec1 == null)
+				if (elec1 == null && (elec2 == null || elec2.id != data.elec.id))
 				{
     	        	obj_active1.SetActive(true);
 					elec1 = data.elec;

@@ -267,13 +267,13 @@ public class HintInBoard : BaseBehaviour
         int indexLoop = 0;
         while (running)
         {
-            transform.localPosition = fromPos;
+            transform.position = fromPos;
             iconHand.sprite = sprites[0];
             yield return new WaitForSeconds(0.5f);
             iconHand.sprite = sprites[1];
             yield return new WaitForSeconds(0.5f);
             // The 1.5 s wait leaves 0.5 s after the 1 s move before the hand resets.
-            transform.DOLocalMove(data.pos.Vector2(), 1f);
+            transform.DOMove(data.pos.Vector2(), 1f);
             yield return new WaitForSeconds(1.5f);
             iconHand.sprite = sprites[0];
             yield return new WaitForSeconds(1f);

@@ -99,12 +99,13 @@ public class ShaftController : BaseBehaviour
             return false;
         }
 
-        // Clears this shaft's old link and its old partner's link, so neither is left pointing at
-        // a third shaft.
+        // Clears the old links of both shafts and of their old partners, so none is left pointing
+        // at a third shaft.
         RemoveBothConnect();
 
         if (shaft != null)
         {
+            shaft.RemoveBothConnect();
             AddConnect(shaft);
             // The partner stores the link without lines, so each pair gets one set of lines, not
             // two.

@@ -66,6 +66,7 @@ public class TargetController : BaseMachine
         TargetOptionData targetOptionData = (TargetOptionData) Newtonsoft.Json.JsonConvert.DeserializeObject(data, typeof(TargetOptionData));
 
         dicAcceptMachineType.Clear();
+        acceptMachineTypes = null;
 
         if (targetOptionData.acceptMachineTypes != null && targetOptionData.acceptMachineTypes.Length > 0)
         {

@@ -42,12 +42,16 @@ public class TntController : BaseMachine
     }
 
     /// <summary>
-    /// Blows up at once, skipping the fuse animation, and bypasses the play-state check.
+    /// Blows up at once, skipping the fuse animation, and bypasses the play-state check; like the
+    /// fuse, only once per setup.
     /// </summary>
     public void Explosive()
     {
-        theFirst = false;
-        StartCoroutine(delay(0f));
+        if (theFirst)
+        {
+            theFirst = false;
+            StartCoroutine(delay(0f));
+        }
     }
 
     public IEnumerator delay(float timeDelay)

@@ -1,6 +1,6 @@
-// Stand-in for DG.Tweening (the tweening library): DOScale, DOLocalMove and DOColor move their
-// value to its end over the duration on the engine's frames, then run OnComplete. A tween whose
-// target is destroyed stops.
+// Stand-in for DG.Tweening (the tweening library): DOScale, DOMove, DOLocalMove and DOColor move
+// their value to its end over the duration on the engine's frames, then run OnComplete. A tween
+// whose target is destroyed stops; DOKill stops a target's tweens without completing them.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -40,6 +40,8 @@ namespace DG.Tweening
             return this;
         }
 
+        internal static int Kill(UnityEngine.Object target) => running.RemoveAll(tween => tween.target == target);
+
         static void Tick()
         {
             foreach (Tween tween in running.ToArray())
@@ -70,6 +72,14 @@ namespace DG.Tweening
             Vector3 from = transform.localScale;
             return new Tween(transform, duration, t => transform.localScale = Lerp(from, endValue, t));
         }
+
+        public static Tween DOMove(this Transform transform, Vector3 endValue, float duration)
+        {
+            Vector3 from = transform.position;
+            return new Tween(transform, duration, t => transform.position = Lerp(from, endValue, t));
+        }
+
+        public static int DOKill(this Component target) => Tween.Kill(target);
 
         public static Tween DOLocalMove(this Transform transform, Vector3 endValue, float duration)
         {

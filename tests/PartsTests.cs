@@ -98,7 +98,7 @@ public class PartsTests
     public void ExplosivesSetEachOtherOffAndFireTheFuses()
     {
         var got = Play(3, NoLinks,
-            (DUMBBELL, -4.5f, 3.5f), (TNT, -4.5f, 0.5f), (BRICK_BREAK, -5.5f, 0.5f), (ROCKET, -3.5f, 0),
+            (DUMBBELL, -4.5f, 3.5f), (DUMBBELL, -4.5f, 5.5f), (TNT, -4.5f, 0.5f), (BRICK_BREAK, -5.5f, 0.5f), (ROCKET, -3.5f, 0),
             (CANNON, -5, -1.5f), (TNT_DETONATOR, -5.5f, -0.5f)).targets;
         Assert.Equal(2, got.Count(t => t == TargetType.EXPLODE_TNT));
         Assert.Contains(TargetType.BREAK_BRICK, got);
