@@ -17,9 +17,9 @@ public class AppUtils
     public static Vector2 WorldToUISpace(Canvas parentCanvas, Vector3 worldPos)
     {
         // Throws if no camera is tagged MainCamera, since Camera.main is then null.
-        Vector3 g = Camera.main.WorldToScreenPoint(worldPos);
+        Vector3 screenPos = Camera.main.WorldToScreenPoint(worldPos);
         Vector2 anchorPos;
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(parentCanvas.transform as RectTransform, g, parentCanvas.worldCamera, out anchorPos);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(parentCanvas.transform as RectTransform, screenPos, parentCanvas.worldCamera, out anchorPos);
         // Gives a world-space point on the canvas, not a local anchored position; assign it to
         // transform.position.
         return parentCanvas.transform.TransformPoint(anchorPos);

@@ -103,16 +103,16 @@ public class BaseMachine : BaseBehaviour
         {
             if (tr.GetComponent<SpriteRenderer>() != null)
             {
-                var color_Hint = tr.GetComponent<SpriteRenderer>().color;
-                color_Hint.a = 0.2f;
-                tr.GetComponent<SpriteRenderer>().color = color_Hint;
+                var childColor = tr.GetComponent<SpriteRenderer>().color;
+                childColor.a = 0.2f;
+                tr.GetComponent<SpriteRenderer>().color = childColor;
             }
 
             if (tr.GetComponent<SkeletonAnimation>() != null)
             {
-                var color_Hint = tr.GetComponent<SkeletonAnimation>().skeleton.GetColor();
-                color_Hint.a = 0.2f;
-                tr.GetComponent<SkeletonAnimation>().skeleton.SetColor(color_Hint);
+                var childColor = tr.GetComponent<SkeletonAnimation>().skeleton.GetColor();
+                childColor.a = 0.2f;
+                tr.GetComponent<SkeletonAnimation>().skeleton.SetColor(childColor);
             }
 
             var colliders = tr.GetComponents<Collider2D>();
@@ -339,7 +339,7 @@ public class BaseMachine : BaseBehaviour
     }
 
     [JsonIgnore]
-    ShaftController shaft_local;
+    ShaftController attachedShaft;
     [JsonIgnore]
     Knot knot;
 
@@ -364,18 +364,18 @@ public class BaseMachine : BaseBehaviour
     /// </summary>
     public ShaftController GetAttachedShaft()
     {
-        if(shaft_local!=null)
+        if(attachedShaft!=null)
         {
-            return shaft_local;
+            return attachedShaft;
         }
 
         Transform tran = transform.Find("Shaft");
         if (tran != null)
         {
-            shaft_local = tran.GetComponent<ShaftController>();
+            attachedShaft = tran.GetComponent<ShaftController>();
             // Throws if a "Shaft" child exists but has no ShaftController.
-            shaft_local.id = id;
-            return shaft_local;
+            attachedShaft.id = id;
+            return attachedShaft;
         }
 
         return null;

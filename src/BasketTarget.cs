@@ -20,9 +20,9 @@ public class BasketTarget : BaseBehaviour
             if (machine.machineType == MachineType.BASKET_BALL && !machineDic.ContainsKey(machine.id))
             {
                 machineDic.Add(machine.id, machine);
-                CompleteTargetData sfxData = new CompleteTargetData();
-                sfxData.targetType = (int)TargetType.BASKETBALL_IN_BASKET;
-                PushEvent(sfxData);
+                CompleteTargetData targetData = new CompleteTargetData();
+                targetData.targetType = (int)TargetType.BASKETBALL_IN_BASKET;
+                PushEvent(targetData);
                 skeletonAnimation.state.SetAnimation(0, "rung", false);
             }
         }

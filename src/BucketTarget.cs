@@ -16,9 +16,9 @@ public class BucketTarget : BaseBehaviour
             if (machine.machineType == MachineType.TENIS && !machineDic.ContainsKey(machine.id))
             {
                 machineDic.Add(machine.id, machine);
-                CompleteTargetData sdata = new CompleteTargetData();
-                sdata.targetType = (int)TargetType.TENIS_IN_BUCKET;
-                PushEvent(sdata);
+                CompleteTargetData targetData = new CompleteTargetData();
+                targetData.targetType = (int)TargetType.TENIS_IN_BUCKET;
+                PushEvent(targetData);
             }
         }
     }

@@ -18,13 +18,13 @@ public class CandleController : BaseMachine
     {
         if (theFirst && state == MachineState.PLAY)
         {
-            StartCoroutine(delay());
+            StartCoroutine(DelayToLight());
             // Cleared straight away so repeated runMachine calls before the delay finishes do not
             // start more coroutines.
             theFirst = false;
         }
     }
-    IEnumerator delay()
+    IEnumerator DelayToLight()
     {
         yield return new WaitForSeconds(0.5f);
         skeletonAnimation.gameObject.SetActive(true);

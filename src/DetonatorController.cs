@@ -6,22 +6,22 @@ using UnityEngine;
 /// </summary>
 public class DetonatorController : MonoBehaviour
 {
-    private int is_stay = 0;
+    private int overlap_count = 0;
     public TntController tntController;
 
     public void OnTriggerEnter2D(Collider2D other)
     {
-        is_stay++;
+        overlap_count++;
     }
 
     public void OnTriggerExit2D(Collider2D other)
     {
-        is_stay--;
+        overlap_count--;
     }
 
     public void OnCollisionEnter2D(Collision2D collision)
     {
-        if (is_stay > 0)
+        if (overlap_count > 0)
         {
             tntController.runMachine();
         }

@@ -12,7 +12,7 @@ public class LightBulbController : BaseMachine
 	/// True means the bulb can still light. It is set false after the first lighting and reset only
 	/// in setup.
 	/// </summary>
-	private bool cant_trigger;
+	private bool can_trigger;
 	private float posY_latest;
 	private float posY_before;
 	public GameObject obj_light;
@@ -27,7 +27,7 @@ public class LightBulbController : BaseMachine
 		power.sprite = power_off;
 		spr_light.sprite = light_off;
 		obj_light.SetActive(false);
-		cant_trigger = true;
+		can_trigger = true;
 		GetComponent<Collider2D>().isTrigger = false;
 	}
 	
@@ -41,7 +41,7 @@ public class LightBulbController : BaseMachine
 
 	private void OnTriggerEnter2D(Collider2D col)
 	{
-		if (cant_trigger)
+		if (can_trigger)
 		{
 			if (col.GetComponent<BaseMachine>() != null)
 			{
@@ -56,7 +56,7 @@ public class LightBulbController : BaseMachine
 
 	private void OnTriggerExit2D(Collider2D col)
 	{
-		if (cant_trigger)
+		if (can_trigger)
 		{
 			if (col.GetComponent<BaseMachine>() != null)
 			{
@@ -69,7 +69,7 @@ public class LightBulbController : BaseMachine
 					{
 						power.sprite = power_on;
 						spr_light.sprite = light_on;
-						cant_trigger = false;
+						can_trigger = false;
 						obj_light.SetActive(true);
 						playAudio();
 					}

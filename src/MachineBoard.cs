@@ -424,7 +424,7 @@ public class MachineBoard : BaseBoard
 		moveMachine = machine != null;
         machineButton.gameObject.SetActive(machine != null);
         if (machine != null) {
-            machineButton.AttactMachine(machine);
+            machineButton.AttachMachine(machine);
             if (needSelectShaft) {
                 ShaftController shaft = machine.GetAttachedShaft();
                 if (shaft != null) {

@@ -51,7 +51,7 @@ public class MachineButton : BaseBehaviour
     /// Each handle is shown only if the machine allows that operation. The remove handle follows
     /// moveAble.
     /// </summary>
-    public void AttactMachine(BaseMachine machine)
+    public void AttachMachine(BaseMachine machine)
     {
         attachedMachine = machine;
         btnRotate.gameObject.SetActive(machine.rotateAble);

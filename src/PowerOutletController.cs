@@ -13,7 +13,7 @@ public class PowerOutletController : BaseMachine
 	public Sprite spr_down;
 	public Sprite spr_up;
 	private float posY_latest;
-	private bool cant_trigger;
+	private bool can_trigger;
 	private ElectricMachine elec1;
 	private ElectricMachine elec2;
 	private const int distance = 1;
@@ -22,7 +22,7 @@ public class PowerOutletController : BaseMachine
 	{
 		base.InSetup();
 		HandlerDownOnOff(down_is_on);
-		cant_trigger = true;
+		can_trigger = true;
 	}
 	protected override string GetOptionData()
 	{
@@ -62,7 +62,7 @@ public class PowerOutletController : BaseMachine
 
 	private void OnTriggerEnter2D(Collider2D col)
 	{
-		if (cant_trigger)
+		if (can_trigger)
 		{
 			if (col.GetComponent<BaseMachine>() != null)
 			{
@@ -76,7 +76,7 @@ public class PowerOutletController : BaseMachine
 
 	private void OnTriggerExit2D(Collider2D col)
 	{
-		if (cant_trigger)
+		if (can_trigger)
 		{
 			if (col.GetComponent<BaseMachine>() != null)
 			{
@@ -92,7 +92,7 @@ public class PowerOutletController : BaseMachine
 	                        obj_spr.sprite = spr_down;
 							runMachine();
 							// The outlet fires only once per play. Setup re-arms it.
-							cant_trigger = false;
+							can_trigger = false;
 						}
 					}
 					else 
@@ -101,7 +101,7 @@ public class PowerOutletController : BaseMachine
 						{
 							obj_spr.sprite = spr_up;
 							runMachine();
-							cant_trigger = false;
+							can_trigger = false;
 						}
 					}
 				}

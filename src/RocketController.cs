@@ -39,13 +39,13 @@ public class RocketController : BaseMachine
 			if (state == MachineState.PLAY)
 			{
 				// It launches once per play, after the 1.5 second fuse animation.
-				StartCoroutine(delay());
+				StartCoroutine(DelayToLaunch());
 				theFirst = false;
 			}
 		}
 	}
 	
-	private IEnumerator delay()
+	private IEnumerator DelayToLaunch()
 	{
 		line.state.SetAnimation(0, "animation", false);
 		yield return new WaitForSeconds(1.5f);

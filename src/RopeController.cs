@@ -15,12 +15,12 @@ public class RopeController : MonoBehaviour
 		float length = Vector2.Distance(startPos, endPos);
 		// There are ten nodes per unit of length. For example, the distance of about 3.6 here
 		// gives 36 nodes.
-		int num = (int)(length * 10);
-		for (int i = 0; i < num; i++)
+		int nodeCount = (int)(length * 10);
+		for (int i = 0; i < nodeCount; i++)
 		{
-			RopeNode obj = Instantiate(nodeRope) as RopeNode;
-            obj.transform.SetParent(parrent);
-            list.Add(obj);
+			RopeNode node = Instantiate(nodeRope);
+            node.transform.SetParent(parrent);
+            list.Add(node);
 		}
 		for (int i = 0; i < list.Count; i++)
 		{

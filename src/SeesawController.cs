@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SeesawController : BaseMachine
 {
-    GameObject obj;
+    GameObject objToLaunch;
     public GameObject child;
     public bool active;
     bool getAddForce;
@@ -17,7 +17,7 @@ public class SeesawController : BaseMachine
 		base.InSetup();
 		_anim.Play("rd_idle");
         active = false;
-        obj = null;
+        objToLaunch = null;
         getAddForce = true;
 		theFirst = true;
 	}
@@ -55,25 +55,25 @@ public class SeesawController : BaseMachine
     {
 		if (state == MachineState.PLAY && theFirst)
 		{
-			// A hit on the raised side stores obj, and a hit on the lowered side sets active. When
-			// both are set, obj is launched.
+			// A hit on the raised side stores objToLaunch, and a hit on the lowered side sets active.
+			// When both are set, objToLaunch is launched.
 			if (collision.gameObject.transform.position.x < transform.position.x)
 	        {
 	            if (flipped)
 	            {
-	                obj = collision.gameObject;
+	                objToLaunch = collision.gameObject;
 	            }
 	            else
 	            {
 	                active = true;
 	            }
-	            if (obj != null && active == true)
+	            if (objToLaunch != null && active == true)
 	            {
 	                if (getAddForce)
 	                {
 	                    // The launch force is applied only once per play. It pushes right from the
 	                    // left side and left from the right side.
-	                    obj.GetComponent<Rigidbody2D>().AddForce(new Vector2(200, 800));
+	                    objToLaunch.GetComponent<Rigidbody2D>().AddForce(new Vector2(200, 800));
 	                    getAddForce = false;
 						theFirst = false;
 	                }
@@ -85,17 +85,17 @@ public class SeesawController : BaseMachine
 	        {
 				if (!flipped)
 	            {
-	                obj = collision.gameObject;
+	                objToLaunch = collision.gameObject;
 	            }
 	            else
 	            {
 	                active = true;
 	            }
-	            if (obj != null && active == true)
+	            if (objToLaunch != null && active == true)
 	            {
 	                if (getAddForce)
 	                {
-	                    obj.GetComponent<Rigidbody2D>().AddForce(new Vector2(-200, 800));
+	                    objToLaunch.GetComponent<Rigidbody2D>().AddForce(new Vector2(-200, 800));
 	                    getAddForce = false;
 						theFirst = false;
 	                }

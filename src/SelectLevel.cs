@@ -17,14 +17,14 @@ public class SelectLevel : BaseScene
 		PackData packData = GameManager.selectingPack;
 		foreach (LevelData levelData in packData.GetListLevel())
 		{
-			GameObject gameObject = Instantiate(this.item, this.list.transform);
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.GetComponent<ItemLevel>().InitLevel(levelData);
+			GameObject itemObject = Instantiate(item, list.transform);
+			itemObject.transform.localScale = Vector3.one;
+			itemObject.GetComponent<ItemLevel>().InitLevel(levelData);
 		}
 		viewAllStarCollected.SetText(packData.GetNumStarCollected().ToString("00") + "/" + packData.GetTotalStar().ToString("00"));
 		btnBack.onClick.AddListener(delegate
 		{
-			Singleton<MySceneManager>.Instance.ChangeScene(EScene.SELECT_PACK);
+			MySceneManager.Instance.ChangeScene(EScene.SELECT_PACK);
 		});
 	}
 }

@@ -18,22 +18,21 @@ public class SelectPack : BaseScene
 	{
 		base.Start();
 		ModeData modeData = GameManager.GetModeData(0);
-		List<PackData> list = modeData.GetListPack();
-		foreach (PackData item in list)
+		List<PackData> packs = modeData.GetListPack();
+		foreach (PackData packData in packs)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.item, this.list.transform);
+			GameObject itemObject = Instantiate(item, list.transform);
 			// Forces unit scale on each instantiated row so the layout is not affected by the
 			// scale stored on the prefab.
-			gameObject.transform.localScale = Vector3.one;
-			ItemPack component = gameObject.GetComponent<ItemPack>();
-			component.InitPack(item);
+			itemObject.transform.localScale = Vector3.one;
+			itemObject.GetComponent<ItemPack>().InitPack(packData);
 		}
 		// The "00" format pads to two digits, so 7 of 45 stars shows "07/45"; values of 100 or
 		// more print in full.
 		viewAllStarCollected.SetText(GameManager.GetNumStarCollected().ToString("00") + "/" + GameManager.GetTotalStar().ToString("00"));
 		btnBack.onClick.AddListener(delegate
 		{
-			Singleton<MySceneManager>.Instance.ChangeScene(EScene.HOME);
+			MySceneManager.Instance.ChangeScene(EScene.HOME);
 		});
 	}
 }

@@ -38,7 +38,7 @@ public class ShaftController : BaseBehaviour
     public override void Start()
     {
         base.Start();
-        ShowHighligh(false);
+        ShowHighlight(false);
     }
 
     public void InitFollow(System.Action<Constant.SpinDirect, float> spinFollowAction)
@@ -122,17 +122,17 @@ public class ShaftController : BaseBehaviour
         {
             AddLine();
         }
-        ShowHighligh(false);
+        ShowHighlight(false);
     }
 
     private void RemoveConnect()
     {
         RemoveLine();
         connectingShaft = null;
-        ShowHighligh(false);
+        ShowHighlight(false);
     }
 
-    private void ShowHighligh(bool show = true, Color? color = null)
+    private void ShowHighlight(bool show = true, Color? color = null)
     {
         highlight.SetActive(show);
         if (show)
@@ -157,15 +157,15 @@ public class ShaftController : BaseBehaviour
     /// </summary>
     private void AddLine()
     {
-        GameObject gameObject = (GameObject)Instantiate(Resources.Load("Prefabs/Machines/WirePulley"));
-        gameObject.transform.parent = transform;
-        gameObject.transform.localScale = Vector2.one;
-        line1 = gameObject.GetComponent<LineRenderer>();
+        GameObject lineObject1 = (GameObject)Instantiate(Resources.Load("Prefabs/Machines/WirePulley"));
+        lineObject1.transform.parent = transform;
+        lineObject1.transform.localScale = Vector2.one;
+        line1 = lineObject1.GetComponent<LineRenderer>();
 
-        GameObject gameObject2 = (GameObject)Instantiate(Resources.Load("Prefabs/Machines/WirePulley"));
-        gameObject2.transform.parent = transform;
-        gameObject2.transform.localScale = Vector2.one;
-        line2 = gameObject2.GetComponent<LineRenderer>();
+        GameObject lineObject2 = (GameObject)Instantiate(Resources.Load("Prefabs/Machines/WirePulley"));
+        lineObject2.transform.parent = transform;
+        lineObject2.transform.localScale = Vector2.one;
+        line2 = lineObject2.GetComponent<LineRenderer>();
 
         MovingLine();
     }
@@ -210,19 +210,19 @@ public class ShaftController : BaseBehaviour
         {
             return;
         }
-        float raduis = GetComponent<CircleCollider2D>().radius;
-        float raduis2 = connectingShaft.GetComponent<CircleCollider2D>().radius;
+        float radius = GetComponent<CircleCollider2D>().radius;
+        float otherRadius = connectingShaft.GetComponent<CircleCollider2D>().radius;
 
         Vector2 dir = connectingShaft.transform.position - transform.position;
-        float cuteLineAngle = Mathf.Atan2(dir.y, dir.x);
+        float lineAngle = Mathf.Atan2(dir.y, dir.x);
 
-        Vector3 posStart = new Vector3(Mathf.Cos(cuteLineAngle + Mathf.PI / 2) * raduis, Mathf.Sin(cuteLineAngle + Mathf.PI / 2) * raduis) + transform.position;
-        Vector3 posEnd = new Vector3(Mathf.Cos(cuteLineAngle + Mathf.PI / 2) * raduis2, Mathf.Sin(cuteLineAngle + Mathf.PI / 2) * raduis2) + connectingShaft.transform.position;
+        Vector3 posStart = new Vector3(Mathf.Cos(lineAngle + Mathf.PI / 2) * radius, Mathf.Sin(lineAngle + Mathf.PI / 2) * radius) + transform.position;
+        Vector3 posEnd = new Vector3(Mathf.Cos(lineAngle + Mathf.PI / 2) * otherRadius, Mathf.Sin(lineAngle + Mathf.PI / 2) * otherRadius) + connectingShaft.transform.position;
         line1.SetPosition(0, posStart);
         line1.SetPosition(1, posEnd);
 
-        Vector3 posStart2 = new Vector3(Mathf.Cos(cuteLineAngle - Mathf.PI / 2) * raduis, Mathf.Sin(cuteLineAngle - Mathf.PI / 2) * raduis) + transform.position;
-        Vector3 posEnd2 = new Vector3(Mathf.Cos(cuteLineAngle - Mathf.PI / 2) * raduis2, Mathf.Sin(cuteLineAngle - Mathf.PI / 2) * raduis2) + connectingShaft.transform.position;
+        Vector3 posStart2 = new Vector3(Mathf.Cos(lineAngle - Mathf.PI / 2) * radius, Mathf.Sin(lineAngle - Mathf.PI / 2) * radius) + transform.position;
+        Vector3 posEnd2 = new Vector3(Mathf.Cos(lineAngle - Mathf.PI / 2) * otherRadius, Mathf.Sin(lineAngle - Mathf.PI / 2) * otherRadius) + connectingShaft.transform.position;
         line2.SetPosition(0, posStart2);
         line2.SetPosition(1, posEnd2);
 
@@ -387,23 +387,23 @@ public class ShaftController : BaseBehaviour
         {
             if (data.shaft.id == id)
             {
-                ShowHighligh(true, COLOR_SELECTED);
+                ShowHighlight(true, COLOR_SELECTED);
             }
             else
             {
                 if (ConnectAble(data.shaft))
                 {
-                    ShowHighligh(true, COLOR_CONNECT_ABLE);
+                    ShowHighlight(true, COLOR_CONNECT_ABLE);
                 }
                 else
                 {
-                    ShowHighligh(false);
+                    ShowHighlight(false);
                 }
             }
         }
         else
         {
-            ShowHighligh(false);
+            ShowHighlight(false);
         }
     }
 
@@ -412,18 +412,18 @@ public class ShaftController : BaseBehaviour
     {
         if (data.shaft.id == id)
         {
-            ShowHighligh(true, COLOR_SELECTED);
+            ShowHighlight(true, COLOR_SELECTED);
         }
         else
         {
             // The !startConnect test repeats the one inside ConnectAble.
             if (ConnectAble(data.shaft) && !startConnect)
             {
-                ShowHighligh(true, COLOR_CONNECT_ABLE);
+                ShowHighlight(true, COLOR_CONNECT_ABLE);
             }
             else
             {
-                ShowHighligh(false);
+                ShowHighlight(false);
             }
         }
     }

@@ -34,6 +34,6 @@ public class SplashController : BaseScene
 		logoStudio.DOColor(new Color(255f, 255f, 255f, 0f), 0.5f);
 		// Waits out the half-second fade-out so the logo is gone before the home screen opens.
 		yield return new WaitForSeconds(0.5f);
-		Singleton<MySceneManager>.Instance.ChangeScene(EScene.HOME);
+		MySceneManager.Instance.ChangeScene(EScene.HOME);
 	}
 }

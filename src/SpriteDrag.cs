@@ -10,15 +10,15 @@ public class SpriteDrag : BaseBehaviour
 	/// </summary>
 	void OnMouseDown ()
 	{
-		Vector3 a = Input.mousePosition;
-		Vector3 b = Camera.main.ScreenToWorldPoint (a);
-		distance = b - transform.position;
+		Vector3 mousePos = Input.mousePosition;
+		Vector3 worldPos = Camera.main.ScreenToWorldPoint (mousePos);
+		distance = worldPos - transform.position;
 	}
 
 	void OnMouseDrag ()
 	{
-		Vector3 a = Input.mousePosition;
-		Vector3 b = Camera.main.ScreenToWorldPoint (a);
-		transform.position = b - distance;
+		Vector3 mousePos = Input.mousePosition;
+		Vector3 worldPos = Camera.main.ScreenToWorldPoint (mousePos);
+		transform.position = worldPos - distance;
 	}
 }

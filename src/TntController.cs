@@ -32,11 +32,11 @@ public class TntController : BaseMachine
             theFirst = false;
             if (tntType == TntType.TNT_Detonator)
             {
-                StartCoroutine(delay(0.6f));
+                StartCoroutine(DelayToExplode(0.6f));
             }
             else
             {
-                StartCoroutine(delay(2));
+                StartCoroutine(DelayToExplode(2));
             }
         }
     }
@@ -50,11 +50,11 @@ public class TntController : BaseMachine
         if (theFirst)
         {
             theFirst = false;
-            StartCoroutine(delay(0f));
+            StartCoroutine(DelayToExplode(0f));
         }
     }
 
-    public IEnumerator delay(float timeDelay)
+    public IEnumerator DelayToExplode(float timeDelay)
     {
         if (timeDelay > 0)
         {
