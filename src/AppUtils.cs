@@ -34,8 +34,7 @@ public class AppUtils
     {
         // Unix epoch milliseconds in UTC; the cast drops fractions.
         TimeSpan elapsedTime = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        long totalMilliseconds = (long)elapsedTime.TotalMilliseconds;
-        return totalMilliseconds;
+        return (long)elapsedTime.TotalMilliseconds;
     }
 
     public static string GetTimeString()

@@ -17,16 +17,16 @@ public class BgMusic : MonoBehaviour
 		if (ins == null)
 		{
 			ins = this;
-			audioSource = base.gameObject.GetComponent<AudioSource>();
+			audioSource = GetComponent<AudioSource>();
 			if (SoundManager.IsOnMusic())
 			{
 				audioSource.Play();
 			}
-			Object.DontDestroyOnLoad(base.gameObject);
+			DontDestroyOnLoad(gameObject);
 		}
 		else
 		{
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 

@@ -79,8 +79,7 @@ public class EditorMode
         MachineInBox[] boxesMachine = AppUtils.GetAllObjectOfType<MachineInBox>();
         foreach (MachineInBox box in boxesMachine)
         {
-            var b = box.GetMachineInBoxData();
-            boxData.machineInBoxDatas.Add(b);
+            boxData.machineInBoxDatas.Add(box.GetMachineInBoxData());
         }
         if (boxData.machineInBoxDatas != null && boxData.machineInBoxDatas.Count > 0)
         {

@@ -14,7 +14,7 @@ public class ExplosiveController : MonoBehaviour
         // The blast grows from zero over 0.3 s and then disables itself; each later enable plays it
         // again.
         transform.localScale = Vector2.zero;
-        transform.DOScale(new Vector3(1, 1, 1), 0.3f).OnComplete(() =>
+        transform.DOScale(Vector3.one, 0.3f).OnComplete(() =>
         {
             gameObject.SetActive(false);
         });

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 public class GameManager
@@ -23,14 +22,13 @@ public class GameManager
     {
         allLevel.Clear();
         string directoryPath = "Datas";
-        DirectoryInfo directoryInfo = new DirectoryInfo(directoryPath);
 
         Object[] assets = Resources.LoadAll(directoryPath, typeof(TextAsset));
 
         foreach (Object obj in assets)
         {
             TextAsset asset = (TextAsset)obj;
-            LevelData levelData = (LevelData)JsonConvert.DeserializeObject(asset.text, typeof(LevelData));
+            LevelData levelData = JsonConvert.DeserializeObject<LevelData>(asset.text);
 
             if (!allLevel.ContainsKey(levelData.levelInfo.mode))
             {
@@ -60,14 +58,13 @@ public class GameManager
     {
         allHint.Clear();
         string directoryPath = "Hints";
-        DirectoryInfo directoryInfo = new DirectoryInfo(directoryPath);
 
         Object[] assets = Resources.LoadAll(directoryPath, typeof(TextAsset));
 
         foreach (Object obj in assets)
         {
             TextAsset asset = (TextAsset)obj;
-            LevelData levelData = (LevelData)JsonConvert.DeserializeObject(asset.text, typeof(LevelData));
+            LevelData levelData = JsonConvert.DeserializeObject<LevelData>(asset.text);
 
             if (!allHint.ContainsKey(levelData.levelInfo.mode))
             {

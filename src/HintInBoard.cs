@@ -159,7 +159,7 @@ public class HintInBoard : BaseBehaviour
         // Each child calls back here when it ends, which starts the next child.
         child.RunHint(() => {
            
-            RunHintChild(); ;
+            RunHintChild();
         });
     }
     /// <summary>
@@ -254,7 +254,6 @@ public class HintInBoard : BaseBehaviour
         }
 
         Vector2 fromPos = Vector2.zero;
-        GameObject obCanvas = GameObject.FindGameObjectWithTag("MainCanvas");
         GameObject obMachineBox = GameObject.FindGameObjectWithTag("MachineBox");
         // Assumes an object tagged MachineBox exists; otherwise this throws.
         MachineBox machineBox = obMachineBox.GetComponent<MachineBox>();

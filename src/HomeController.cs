@@ -43,8 +43,7 @@ public class HomeController : BaseScene
 
     private void OnSettingClick()
     {
-        DialogSetting dialogSetting = new DialogSetting();
-        dialogSetting.Show();
+        new DialogSetting().Show();
     }
 
     /// <summary>
@@ -52,14 +51,12 @@ public class HomeController : BaseScene
     /// </summary>
     private void OnRemoveAdsClick()
     {
-        DialogShop dialogShop = new DialogShop();
-        dialogShop.Show();
+        new DialogShop().Show();
     }
 
     private void OnShopClick()
     {
-        DialogShop dialogShop = new DialogShop();
-        dialogShop.Show();
+        new DialogShop().Show();
     }
     
     private void OnRankClick()

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class HookController : BaseMachine 
 {
-	public HookController()
-	{
-	}
-	
 	public override void Start()
 	{
 		base.Start();

@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class JumpTable : BaseMachine 
 {
-	public JumpTable()
-	{
-	}
 	private void OnCollisionEnter2D(Collision2D collision) 
 	{
 		// The animation plays only on hits during play, not during setup.

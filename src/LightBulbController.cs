@@ -17,10 +17,6 @@ public class LightBulbController : BaseMachine
 	private float posY_before;
 	public GameObject obj_light;
 
-	public LightBulbController()
-	{
-	}
-
 	public override void InSetup()
 	{
 		base.InSetup();

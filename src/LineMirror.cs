@@ -5,10 +5,6 @@ public class LineMirror : BaseBehaviour
 	public LineRenderer line;
 	private bool theFirst;
 
-	public LineMirror()
-	{
-	}
-
 	public void OnEnable() 
 	{
 		// Re-armed each time the object is enabled, so a detonator can be run once per enable.

@@ -733,9 +733,7 @@ public class MachineBoard : BaseBoard
     }
 
     public GameData.BoxData GetBoxData() {
-        GameData.BoxData boxData = new GameData.BoxData();
-        boxData = machineBox.GetBoxData();
-        return boxData;
+        return machineBox.GetBoxData();
     }
 
     public void ClearBoard() {
@@ -815,7 +813,7 @@ public class MachineBoard : BaseBoard
         }
 
         foreach (GameData.HintInBoardData hintData in data.hintInBoardDatas) {
-            GameObject obj = (GameObject)Instantiate(Resources.Load(string.Format("Prefabs/Game/HintInBoard")));
+            GameObject obj = (GameObject)Instantiate(Resources.Load("Prefabs/Game/HintInBoard"));
             obj.transform.parent = transform;
             HintInBoard hint = obj.GetComponent<HintInBoard>();
             hint.ParseData(hintData);
@@ -898,7 +896,7 @@ public class MachineBoard : BaseBoard
         }
         listStarInBoard.Clear();
         foreach (GameData.StarInBoardData starData in data.starInBoardDatas) {
-            GameObject obj = (GameObject)Instantiate(Resources.Load(string.Format("Prefabs/Game/StarInBoard")));
+            GameObject obj = (GameObject)Instantiate(Resources.Load("Prefabs/Game/StarInBoard"));
             obj.transform.parent = transform;
             StarInBoard starInBoard = obj.GetComponent<StarInBoard>();
             starInBoard.ParseData(starData);

@@ -5,10 +5,6 @@ public class MirrorController : BaseMachine
 	public GameObject lightFire;
 	public GameObject lineRen;
 
-    public MirrorController()
-    {
-    }
-
     public override void InSetup()
 	{
 		base.InSetup();
@@ -25,7 +21,7 @@ public class MirrorController : BaseMachine
 				// lightFire.
 				if (other.gameObject.transform.position.x < gameObject.transform.position.x)
 				{
-					lightFire.transform.localScale = new Vector3(1, 1, 1);
+					lightFire.transform.localScale = Vector3.one;
 				}
 				else
 				{

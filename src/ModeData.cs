@@ -48,7 +48,7 @@ public class ModeData
     /// </summary>
     public List<PackData> GetListPack()
     {
-        return packDic.Values.ToList().OrderBy(o => o.mode).ToList();
+        return packDic.Values.OrderBy(o => o.mode).ToList();
     }
 
     public PackData GetPackData(int pack)

@@ -4,9 +4,6 @@ public class MotorController : ElectricMachine
 {
 	public ShaftController shaft;
 	public Constant.SpinDirect direct;
-	public MotorController()
-	{
-	}
 	/// <summary>
 	/// A mirrored motor reverses its direction. It always drives its shaft at a fixed speed of
 	/// 1000.

@@ -7,9 +7,6 @@ public class MouseWheelController : BaseMachine
     public float speed;
     private bool spinning;
 
-	public MouseWheelController()
-	{
-	}
 	public override void InPlay()
 	{
 		base.InPlay();

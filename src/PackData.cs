@@ -66,7 +66,7 @@ public class PackData
 
     public List<LevelData> GetListLevel()
     {
-        return levelDic.Values.ToList().OrderBy(o => o.levelInfo.level).ToList();
+        return levelDic.Values.OrderBy(o => o.levelInfo.level).ToList();
     }
 
     /// <summary>

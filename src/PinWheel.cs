@@ -8,9 +8,6 @@ public class PinWheel : BaseMachine {
     public float speed = 1000;
 	public GameObject child;
 
-	public PinWheel()
-	{
-	}
 	public override void InSetup()
 	{
 		base.InSetup();

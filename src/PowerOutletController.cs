@@ -28,7 +28,7 @@ public class PowerOutletController : BaseMachine
 	{
 		PowerOutletOptionData data = new PowerOutletOptionData();
 		data.downIsOn = down_is_on;
-		return Newtonsoft.Json.JsonConvert.SerializeObject(data);
+		return JsonConvert.SerializeObject(data);
 	}
 
 	protected override void SetOptionData(string data)
@@ -38,7 +38,7 @@ public class PowerOutletController : BaseMachine
 		{
 			return;
 		}
-		PowerOutletOptionData op = (PowerOutletOptionData)JsonConvert.DeserializeObject(data, typeof(PowerOutletOptionData));
+		PowerOutletOptionData op = JsonConvert.DeserializeObject<PowerOutletOptionData>(data);
 		down_is_on = op.downIsOn;
 		HandlerDownOnOff(down_is_on);
 	}

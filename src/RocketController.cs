@@ -8,9 +8,6 @@ public class RocketController : BaseMachine
 	private Rigidbody2D rigidbody2d;
 	private bool theFirst;
 	public SkeletonAnimation line;
-	public RocketController()
-	{
-	}
 	public override void InSetup()
 	{
 		base.InSetup();

@@ -9,9 +9,6 @@ public class SeesawController : BaseMachine
 	public Animator _anim;
 	private bool theFirst;
 
-	public SeesawController()
-	{
-	}
 	public override void InSetup()
 	{
 		base.InSetup();

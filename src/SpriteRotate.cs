@@ -14,6 +14,6 @@ public class SpriteRotate : BaseBehaviour
 		if (!running) {
 			return;
 		}
-		base.gameObject.transform.Rotate (Vector3.forward * speed * Time.deltaTime);	
+		gameObject.transform.Rotate (Vector3.forward * speed * Time.deltaTime);	
 	}
 }

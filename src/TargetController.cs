@@ -63,7 +63,7 @@ public class TargetController : BaseMachine
         {
             return;
         }
-        TargetOptionData targetOptionData = (TargetOptionData) Newtonsoft.Json.JsonConvert.DeserializeObject(data, typeof(TargetOptionData));
+        TargetOptionData targetOptionData = Newtonsoft.Json.JsonConvert.DeserializeObject<TargetOptionData>(data);
 
         dicAcceptMachineType.Clear();
         acceptMachineTypes = null;

@@ -38,7 +38,7 @@ public class TextBesideIcon : MonoBehaviour
 			iconX = (widthNew - widthOld) / 2;
 		} else if (textContent.alignment.Equals (TextAnchor.LowerLeft) || textContent.alignment.Equals (TextAnchor.MiddleLeft)
 		           || textContent.alignment.Equals (TextAnchor.UpperLeft)) {
-			iconX = (widthNew - widthOld) / 1;
+			iconX = widthNew - widthOld;
 		} else if (textContent.alignment.Equals (TextAnchor.LowerRight) || textContent.alignment.Equals (TextAnchor.MiddleRight)
 		           || textContent.alignment.Equals (TextAnchor.UpperRight)) {
 			// Right-aligned text grows leftward, so an icon on the right does not move.
