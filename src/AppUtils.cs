@@ -65,7 +65,7 @@ public class AppUtils
     public static int GetNumHint()
     {
         // With nothing stored yet, the player starts with 2 hints.
-        return PlayerPrefs.GetInt("pref_num_hint", 2);
+        return PlayerPrefs.GetInt("pref_num_hint", Constant.START_NUM_HINT);
     }
 
     public static void UpdateNumHint(int dNum)

@@ -59,7 +59,7 @@ public class DialogClassicGameCompletePrefab : BaseDialog<DialogClassicGameCompl
 
 		// Callback codes used here: 1 restart, 2 next level, 3 resume.
 		if (null != data.callbackAction) {
-			data.callbackAction (3);
+			data.callbackAction (DialogClassicGameComplete.ACTION_RESUME);
 		}
 
 		if (BgMusic.ins != null) {
@@ -72,7 +72,7 @@ public class DialogClassicGameCompletePrefab : BaseDialog<DialogClassicGameCompl
 		Close ();
 
 		if (null != data.callbackAction) {
-			data.callbackAction (1);
+			data.callbackAction (DialogClassicGameComplete.ACTION_RESTART);
 		}
 
 		if (BgMusic.ins != null) {
@@ -97,7 +97,7 @@ public class DialogClassicGameCompletePrefab : BaseDialog<DialogClassicGameCompl
 		Close ();
 
 		if (null != data.callbackAction) {
-			data.callbackAction (2);
+			data.callbackAction (DialogClassicGameComplete.ACTION_NEXT_LEVEL);
 		}
 
 		if (BgMusic.ins != null) {

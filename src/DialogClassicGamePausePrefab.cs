@@ -83,7 +83,7 @@ public class DialogClassicGamePausePrefab : BaseDialog<DialogClassicGamePause, D
 		Close ();
 
 		if (null != data.callbackAction) {
-			data.callbackAction (0);
+			data.callbackAction (DialogClassicGamePause.ACTION_HOME);
 		}
 
 		MySceneManager.Instance.ChangeScene (EScene.HOME);
@@ -93,7 +93,7 @@ public class DialogClassicGamePausePrefab : BaseDialog<DialogClassicGamePause, D
 	{	
 		Close ();
 		if (null != data.callbackAction) {
-			data.callbackAction (1);
+			data.callbackAction (DialogClassicGamePause.ACTION_RESUME);
 		}
 	}
 }

@@ -33,7 +33,7 @@ public class DialogConfirmPrefab : BaseDialog<DialogConfirm, DialogConfirmPrefab
 
 		// Code 0 means OK and 1 means cancel; Close runs first in both cases.
 		if (null != data.callbackAction) {
-			data.callbackAction (0);
+			data.callbackAction (DialogConfirm.ACTION_OK);
 		}
 	}
 
@@ -42,7 +42,7 @@ public class DialogConfirmPrefab : BaseDialog<DialogConfirm, DialogConfirmPrefab
 		Close ();
 
 		if (null != data.callbackAction) {
-			data.callbackAction (1);
+			data.callbackAction (DialogConfirm.ACTION_CANCEL);
 		}
 	}
 

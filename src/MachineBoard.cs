@@ -101,7 +101,7 @@ public class MachineBoard : BaseBoard
         // not share a local x, or the division is by zero.
         ratioUIToWorld = (btnHint.transform.position.x - btnRestart.transform.position.x) / (btnHint.transform.localPosition.x - btnRestart.transform.localPosition.x);
         // One board tile is treated as 24 UI units wide.
-        titleSizeXInWorld = ratioUIToWorld * 24f;
+        titleSizeXInWorld = ratioUIToWorld * Constant.TITLE_SIZE;
 
         // The line that counts as dropping back into the box sits at the box's centre y plus a
         // third of its height in world units, taking sizeDelta.y / 1.5 as the offset, so the box's
@@ -287,11 +287,11 @@ public class MachineBoard : BaseBoard
             nextLevel, (int? action) => {
                 // The action codes are 2 for the next level, 1 for a restart and 3 for going back
                 // to setup with the pre-play layout.
-                if (action == 2 && action != null) {
+                if (action == DialogClassicGameComplete.ACTION_NEXT_LEVEL) {
                     NextLevel(nextLevel);
-                } else if (action == 1 && action != null) {
+                } else if (action == DialogClassicGameComplete.ACTION_RESTART) {
                     RestartBoard();                   
-                } else if (action == 3 && action != null) {
+                } else if (action == DialogClassicGameComplete.ACTION_RESUME) {
                     OnStopClick();
                 }
             }).Show();

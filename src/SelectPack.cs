@@ -17,7 +17,7 @@ public class SelectPack : BaseScene
 	public override void Start()
 	{
 		base.Start();
-		ModeData modeData = GameManager.GetModeData(0);
+		ModeData modeData = GameManager.GetModeData((int)Constant.GameMode.CLASSIC);
 		List<PackData> packs = modeData.GetListPack();
 		foreach (PackData packData in packs)
 		{

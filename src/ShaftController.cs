@@ -323,7 +323,7 @@ public class ShaftController : BaseBehaviour
 
         // Linking needs the centres to be less than 3 world units apart; OverConnect uses the same
         // limit with >=.
-        return Vector2.Distance(other.transform.position, transform.position) < 3;
+        return Vector2.Distance(other.transform.position, transform.position) < Constant.MAX_DISTANCE_ALOW_CONNECT_SHAFT;
     }
 
     public bool OverConnect()
@@ -335,7 +335,7 @@ public class ShaftController : BaseBehaviour
 
         if(connectingShaft!= null)
         {
-            return Vector2.Distance(connectingShaft.transform.position, transform.position) >= 3;
+            return Vector2.Distance(connectingShaft.transform.position, transform.position) >= Constant.MAX_DISTANCE_ALOW_CONNECT_SHAFT;
         }
 
         return true;
