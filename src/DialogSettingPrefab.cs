@@ -12,8 +12,8 @@ public class DialogSettingPrefab : BaseDialog<DialogSetting,DialogSettingPrefab>
     /// </summary>
     protected override void Prepare()
     {
-        this.onSetSpriteBtnSound();
-        this.onSetSpriteBtnMusic();
+        this.setSpriteBtnSound();
+        this.setSpriteBtnMusic();
     }
 
     protected override void Init()
@@ -39,14 +39,14 @@ public class DialogSettingPrefab : BaseDialog<DialogSetting,DialogSettingPrefab>
     public void OnSoundClick()
     {
         SoundManager.SetOnSound(!SoundManager.IsOnSound());
-        this.onSetSpriteBtnSound();
+        this.setSpriteBtnSound();
     }
 
     /// <summary>
     /// Uses the "-e" sprite when sound is on and "-d" when it is off. Both must exist under
     /// Resources/Images, or the button shows no sprite.
     /// </summary>
-    private void onSetSpriteBtnSound(){
+    private void setSpriteBtnSound(){
         if(SoundManager.IsOnSound()){
             this.btnSound.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/ico-sound-e");
         }else{
@@ -59,10 +59,10 @@ public class DialogSettingPrefab : BaseDialog<DialogSetting,DialogSettingPrefab>
     public void OnMusicClick()
     {
         SoundManager.SetOnMusic(!SoundManager.IsOnMusic());
-        this.onSetSpriteBtnMusic();
+        this.setSpriteBtnMusic();
     }
 
-    private void onSetSpriteBtnMusic()
+    private void setSpriteBtnMusic()
     {
         if (SoundManager.IsOnMusic())
         {

@@ -38,8 +38,8 @@ public class PowerOutletController : BaseMachine
 		{
 			return;
 		}
-		PowerOutletOptionData op = JsonConvert.DeserializeObject<PowerOutletOptionData>(data);
-		down_is_on = op.downIsOn;
+		PowerOutletOptionData optionData = JsonConvert.DeserializeObject<PowerOutletOptionData>(data);
+		down_is_on = optionData.downIsOn;
 		HandlerDownOnOff(down_is_on);
 	}
 
